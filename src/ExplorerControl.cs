@@ -12,6 +12,21 @@ using System.Management;
 
 namespace SolreVex
 {
+	/// <summary>
+	/// What SHGetFileInfo fills for a file: its icon, the icon's index, attributes and names.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential)]
+	internal struct SHFILEINFO
+	{
+		public IntPtr hIcon;
+		public int iIcon;
+		public uint dwAttributes;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+		public string szDisplayName;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
+		public string szTypeName;
+	}
+
 	internal class Win32
 	{
 		public const uint SHGFI_ICON              = 0x000000100; // get icon

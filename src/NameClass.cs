@@ -6,6 +6,11 @@ using System.Resources;
 
 namespace SolreVex
 {
+	/// <summary>
+	/// Hands the name typed into NameClass back to the dialog that opened it.
+	/// </summary>
+	internal delegate void NCDelegate(string name);
+
 	internal class NameClass : System.Windows.Forms.Form
 	{
 		#region variable member declarations

@@ -4,7 +4,7 @@ namespace SolreVex
     using System.Drawing;
     using System.ComponentModel;
     using System.Windows.Forms;
-    using SolreVex.Lang;
+    using Lang;
     
     
     public class OptionsDlg : System.Windows.Forms.Form
@@ -53,7 +53,7 @@ namespace SolreVex
         
         private System.Windows.Forms.Label saveLabel1;
         
-        private SolreVex.Lang.Language lang;
+        private Lang.Language lang;
 
         private System.ComponentModel.Container components = null;
         

@@ -4,7 +4,7 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.IO;
 using SolreVex;
-using SolreVex.Lang;
+using Lang;
 using System.Collections;
 using System.Management;
 using Microsoft.Win32;
