@@ -312,7 +312,7 @@ namespace SolreVex
 						{
 							stringDir = str;
 							this.GetPathName(stringDir);
-							TreeNode nodeSubDir = new TreeNode(str.Substring(str.LastIndexOf("\\")+1));
+							TreeNode nodeSubDir = new TreeNode(str.Substring(str.LastIndexOfAny(new char[]{'\\', '/'})+1));
 							nodeSubDir.Tag = str; // Directory Path										
 							// Go into Directory
 							try
@@ -349,10 +349,10 @@ namespace SolreVex
 			string stringTemp = stringPath;
 			string[] ayTemp;
 			int      iLength;
-			char [] delimiter  = new char[]{'\\'};
+			char [] delimiter  = new char[]{'\\', '/'};
 			ayTemp  = stringTemp.Split(delimiter);
 			iLength = ayTemp.Length;
-			// Returns the part after the last backslash; a path ending in a backslash, such as
+			// Returns the part after the last backslash or slash; a path ending in one, such as
 			// "C:\", yields an empty string.
 			return ayTemp[iLength-1];
 		}
@@ -463,7 +463,7 @@ namespace SolreVex
 					
 			foreach (string dir in dirs)	
 			{
-				subNode = new TreeNode (dir.Substring (dir.LastIndexOf ("\\")+1));
+				subNode = new TreeNode (dir.Substring (dir.LastIndexOfAny (new char[]{'\\', '/'})+1));
 				subNode.Tag = dir;		// folder path		
 				_node.Nodes.Add (subNode);
 			}								
@@ -521,9 +521,11 @@ namespace SolreVex
 		{
 			this.watcher.Path = directory;	
 			this.watcher.IncludeSubdirectories = false;
-			// FILEFILTER serves both as the watcher filter here and as the regex pattern in
-			// UpdateFiles.
-			this.watcher.Filter = GlobalOptions.FILEFILTER;
+			// Events come one after another on the control's own thread.
+			this.watcher.SynchronizingObject = this;
+			// Every file is watched: FILEFILTER is a regex pattern, which UpdateFiles applies, and
+			// no wildcard pattern of the watcher.
+			this.watcher.Filter = "*.*";
 			// Remove handlers from a previous call so they are not registered twice.
 			this.watcher.Changed -= new FileSystemEventHandler( ChangedDir );
 			this.watcher.Created -= new FileSystemEventHandler( ChangedDir );
@@ -544,7 +546,7 @@ namespace SolreVex
 			// first selection.
 			if(this.watcher.Path != "")
 			{
-				this.watcher.Filter = GlobalOptions.FILEFILTER;
+				this.watcher.Filter = "*.*";
 				watcher.EnableRaisingEvents = true;	
 				this.tvFolders_Refresh();
 				this.UpdateFiles(watcher.Path);		

@@ -16,7 +16,7 @@ namespace SolreVex
 		{	
 			
 			double ratio = 1;
-			using (System.Drawing.Image image = System.Drawing.Image.FromFile(fileName))
+			using (System.Drawing.Image image = System.Drawing.Image.FromFile(Path.GetFullPath(fileName)))
 			{
 				ImageFormat format = image.RawFormat;
 				
@@ -52,7 +52,7 @@ namespace SolreVex
 				// An earlier thumbnail is removed first. File.Delete does nothing if the file does
 				// not exist.
 				File.Delete(saveName);
-				myThumbnail.Save(saveName,format);
+				myThumbnail.Save(Path.GetFullPath(saveName),format);
 			}
 					
 		}
@@ -74,7 +74,7 @@ namespace SolreVex
 			EncoderParameters parms = new EncoderParameters(1);
 			EncoderParameter parm;
 			ImageCodecInfo ImageEncoder = GetEncoderInfo("image/jpeg");
-			Image image = Image.FromFile(fileName);
+			Image image = Image.FromFile(Path.GetFullPath(fileName));
 			try
 			{
 				savefilename = VelvoTor.GetFileName(fileName) + ".temp";

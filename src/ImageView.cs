@@ -192,7 +192,10 @@ namespace SolreVex
 					// The previous bitmap is released only on this path.
 					if (bitmap != null) ((Image)bitmap).Dispose();
 					Stream myStream = File.OpenRead(fileName);
-					bitmap = new Bitmap(myStream);
+					// The view works on its own 32-bit copy of the picture.
+					Bitmap loaded = new Bitmap(myStream);
+					bitmap = new Bitmap(loaded);
+					loaded.Dispose();
 					myStream.Close();
 				}
 
@@ -555,7 +558,7 @@ namespace SolreVex
 			//Using the opened file
 			string pfad = Path.GetDirectoryName(saveFileName);
 			string fileNameSave = VelvoTor.GetFileName(saveFileName);
-			string renamedFileName = pfad + "\\" + GlobalOptions.SAVEPRAEFIX + fileNameSave;
+			string renamedFileName = Path.GetFullPath(pfad + "\\" + GlobalOptions.SAVEPRAEFIX + fileNameSave);
 			
 			bitmap.RotateFlip(RotateFlipType.Rotate180FlipNone);
 			bitmap.RotateFlip(RotateFlipType.Rotate180FlipNone);
