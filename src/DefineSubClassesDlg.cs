@@ -400,9 +400,9 @@ namespace SolreVex
 		/// </summary>
 		private void SubClassesListBoxSelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// When nothing is selected, the name is empty. directoryLabel keeps its previous text
-			// if no line matches.
-			String subClassName = this.subClassesListBox.GetItemText(this.subClassesListBox.SelectedItem);
+			// When nothing is selected, the name is empty (Mono's GetItemText throws on null rather
+			// than giving ""). directoryLabel keeps its previous text if no line matches.
+			String subClassName = this.subClassesListBox.SelectedItem == null ? "" : this.subClassesListBox.GetItemText(this.subClassesListBox.SelectedItem);
 			String[] subClassesFileArray = VelvoTor.FileToArray("subclasses.txt");
 			foreach (String subClass in subClassesFileArray) 
 			{

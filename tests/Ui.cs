@@ -75,10 +75,11 @@ namespace SolreVex.Tests
 		/// <summary>Answers the next modal dialog (a form, or the form of a common dialog).</summary>
 		internal static void OnNextDialog(Action<Form> answer)
 		{
+			Form[] before = Application.OpenForms.Cast<Form>().ToArray();
 			var timer = new System.Windows.Forms.Timer { Interval = 200 };
 			timer.Tick += (s, e) =>
 			{
-				Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+				Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && !before.Contains(f));
 				if (dialog == null) return;
 				timer.Dispose();
 				answer(dialog);
