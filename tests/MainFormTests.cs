@@ -188,8 +188,11 @@ namespace SolreVex.Tests
 			r.numberBool = false;
 			r.fileToBool = true;
 			r.fileTo = "never";
-			OnNextDialog(d => Press(d, "Cancel"));
-			OnNextDialog(d => d.Close());
+			OnNextDialog(d =>
+			{
+				OnNextDialog(box => box.Close());
+				Press(d, "Cancel");
+			});
 			Call(f, "Rename", r);
 			Assert.True(File.Exists(Path.Combine(Dir, "c.jpg")));
 		}

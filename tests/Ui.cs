@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -25,12 +26,25 @@ namespace SolreVex.Tests
 		protected UiTest()
 		{
 			Environment.CurrentDirectory = Application.StartupPath;
-			Directory.CreateDirectory(Path.Combine(Application.StartupPath, "xml"));
+			// a fresh program folder: no window positions or options of other tests
+			foreach (string saved in Directory.GetFiles(Directory.CreateDirectory(Path.Combine(Application.StartupPath, "xml")).FullName, "*.xml"))
+				File.Delete(saved);
 			File.WriteAllText("classes.txt", "");
 			File.WriteAllText("subclasses.txt", "");
 			Directory.CreateDirectory(Dir);
+			// a message box or dialog that no test answers fails the test instead of waiting for ever
+			guard.Tick += (s, e) =>
+			{
+				Form stuck = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+				if (stuck != null && stuck == seen) { unanswered = stuck.Text; stuck.Close(); }
+				seen = stuck;
+			};
+			guard.Start();
 			GlobalOptions.LANGUAGE = "english";
 			GlobalOptions.FILEFILTER = "";
+			GlobalOptions.FILEFILTERCOMPLETE = ".bmp|.emf|.exif|.mnewbmp|.ico|.jpg|.gif|.tif|.tiff|.png|.wmf";
+			GlobalOptions.CORRECTHEIGHT = 20;
+			GlobalOptions.SHUFFLECOUNTER = 9;
 			GlobalOptions.RENAMECHECK = false;
 			GlobalOptions.ROTATECHECK = false;
 			GlobalOptions.SHUFFLE = false;
@@ -40,11 +54,28 @@ namespace SolreVex.Tests
 			GlobalOptions.THUMBHEIGHT = 64;
 		}
 
+		static readonly List<System.Windows.Forms.Timer> answers = new List<System.Windows.Forms.Timer>();
+
+		readonly System.Windows.Forms.Timer guard = new System.Windows.Forms.Timer { Interval = 10000 };
+		Form seen;
+		string unanswered;
+
 		public void Dispose()
 		{
+			guard.Dispose();
+			foreach (var timer in answers)
+				timer.Dispose();
+			answers.Clear();
+			// the panes stop watching, and take the changes already reported, before their folders go
+			foreach (MainForm f in started)
+				for (int n = 1; n <= 2; n++)
+					((FileSystemWatcher) Get(Pane(f, n), "watcher")).Dispose();
+			started.Clear();
+			Pump(() => false, 300);
 			foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
 				f.Dispose();
 			Directory.Delete(Dir, true);
+			Assert.Null(unanswered);
 		}
 
 		internal static object Get(object o, string field)
@@ -72,17 +103,29 @@ namespace SolreVex.Tests
 			return Call(o, handler, o, EventArgs.Empty);
 		}
 
-		/// <summary>Answers the next modal dialog (a form, or the form of a common dialog).</summary>
+		/// <summary>
+		/// Answers the next modal dialog (a form, or the form of a common dialog); again after two
+		/// seconds if it is still open, as an answer given while it was still coming up is lost.
+		/// </summary>
 		internal static void OnNextDialog(Action<Form> answer)
 		{
 			Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+			Form dialog = null;
+			int ticks = 0;
 			var timer = new System.Windows.Forms.Timer { Interval = 200 };
+			answers.Add(timer);
 			timer.Tick += (s, e) =>
 			{
-				Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && !before.Contains(f));
-				if (dialog == null) return;
-				timer.Dispose();
-				answer(dialog);
+				if (dialog != null && (dialog.IsDisposed || !dialog.Visible))
+					timer.Dispose();
+				else if (dialog == null || ++ticks % 10 == 0)
+				{
+					dialog = dialog ?? Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !before.Contains(f));
+					if (dialog == null) return;
+					timer.Stop();
+					answer(dialog);
+					timer.Start();
+				}
 			};
 			timer.Start();
 		}
@@ -141,9 +184,12 @@ namespace SolreVex.Tests
 		// ---- the main window and its panes ----
 
 		/// <summary>The main window as Main starts it.</summary>
+		static readonly List<MainForm> started = new List<MainForm>();
+
 		internal static MainForm Start()
 		{
 			MainForm f = new MainForm();
+			started.Add(f);
 			f.Show();
 			return f;
 		}
