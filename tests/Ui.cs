@@ -83,11 +83,6 @@ namespace SolreVex.Tests
 			return o.GetType().GetField(field, All).GetValue(o);
 		}
 
-		internal static void Set(object o, string field, object value)
-		{
-			o.GetType().GetField(field, All).SetValue(o, value);
-		}
-
 		/// <summary>Calls a method of an object, or of a type (static), by name.</summary>
 		internal static object Call(object o, string method, params object[] args)
 		{
