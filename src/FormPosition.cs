@@ -71,6 +71,8 @@ namespace SolreVex
 		public void GetDesignFromXML()
 		{
 			Control.ControlCollection cc=workingForm.Controls;
+			// Saved sizes are already scaled to the font, so the form must not scale them again on Load.
+			if (this.ds.Tables.Count > 0 && this.ds.Tables[0].Rows.Count > 0) workingForm.AutoScale = false;
 
 			foreach(DataTable table in this.ds.Tables)
 			{

@@ -686,6 +686,8 @@ namespace SolreVex
 			// The key is the angle text plus the axis text, exactly as the menu handlers set them,
 			// for example "90" + "XY" gives "90XY".
 			string s = rotateAngle + flipAxis;
+			// libgdiplus drops a flip made in place on a bitmap it has drawn, so a fresh copy is turned.
+			pictureBox.Image = bitmap = (Bitmap) bitmap.Clone();
 			switch (s)
 			{
 				case "180None":

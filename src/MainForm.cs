@@ -491,6 +491,8 @@ namespace SolreVex
 			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.Text = "PictureSort";
 			this.Resize += new System.EventHandler(this.OnResize);
+			// Autoscaling on Load scales the panels after OnResize has sized them, so they are sized once more.
+			this.Load += new System.EventHandler(this.OnResize);
 			this.leftPanel.ResumeLayout(false);
 			this.rightPanel.ResumeLayout(false);
 			this.ResumeLayout(false);

@@ -18,15 +18,20 @@ namespace SolreVex.Tests
 			File.Delete(Path.Combine(startup, "xml", "Options.xml"));
 			string[] open = null;
 			string title = null;
+			bool between = false;
 			OnNextWindow(f =>
 			{
 				open = Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name).OrderBy(x => x).ToArray();
 				title = f.Text;
+				// at the first start the Exit button lies between the two panes
+				Control exit = (Control) Get(f, "exitButton");
+				between = exit.Left >= ((Control) Get(f, "leftPanel")).Right && exit.Right <= ((Control) Get(f, "rightPanel")).Left;
 				Click(f, "ExitButtonClick");
 			});
 			MainForm.Main(new string[0]);
 			Assert.Equal(new[] { "ClassesDlg", "ImageView", "ImageView", "MainForm", "RenameDlg" }, open);
 			Assert.Equal("PictureSort", title);
+			Assert.True(between);
 			Assert.True(File.Exists(Path.Combine(startup, "classes.txt")));
 			Assert.True(File.Exists(Path.Combine(startup, "subclasses.txt")));
 			Assert.True(File.Exists(Path.Combine(startup, "xml", "Options.xml")));
@@ -282,9 +287,11 @@ namespace SolreVex.Tests
 			MainForm f = Start();
 			f.Left = 123;
 			((Form) Get(f, "renameDlg")).Top = 321;
+			int width = f.Width;
 			Click(f, "ExitButtonClick");
 			MainForm again = Start();
 			Assert.Equal(123, again.Left);
+			Assert.Equal(width, again.Width);
 			Assert.Equal(321, ((Form) Get(again, "renameDlg")).Top);
 		}
 

@@ -33,6 +33,11 @@ namespace SolreVex.Tests
 			Click(view, "OnClickTransformMenuItem");
 			Assert.Equal(new Size(200, 100), Shown(view).Size);
 			Assert.True(Shown(view).GetPixel(10, 89).B > 200);
+			// a flip without a turn, on the picture as the viewer has painted it
+			view.Refresh();
+			Click(view, "Rotate0MenuItemClick");
+			Click(view, "OnClickTransformMenuItem");
+			Assert.True(Shown(view).GetPixel(189, 89).B > 200);
 		}
 
 		[Fact]
