@@ -87,16 +87,25 @@ namespace SolreVex.Tests
 			}
 		}
 
-		[Fact]
-		public void CopyAndMoveSendTheSelectedFilesToTheOtherPanesFolder()
+		/// <summary>The main window with folder one (a.jpg, b.jpg) in pane 1 and folder two (c.jpg) in pane 2.</summary>
+		MainForm TwoPanes(out string one, out string two)
 		{
-			string one = Folder("one"), two = Folder("two");
+			one = Folder("one");
+			two = Folder("two");
 			File.WriteAllText(Path.Combine(one, "a.jpg"), "a");
 			File.WriteAllText(Path.Combine(one, "b.jpg"), "b");
 			File.WriteAllText(Path.Combine(two, "c.jpg"), "c");
 			MainForm f = Start();
 			Open(Pane(f, 1), one);
 			Open(Pane(f, 2), two);
+			return f;
+		}
+
+		[Fact]
+		public void CopyAndMoveSendTheSelectedFilesToTheOtherPanesFolder()
+		{
+			string one, two;
+			MainForm f = TwoPanes(out one, out two);
 			((RadioButton) Get(f, "copy")).Checked = true;
 			Select(Pane(f, 1), "a.jpg", "b.jpg");
 			Click(f, "LeftToRightButtonClick");
@@ -115,13 +124,8 @@ namespace SolreVex.Tests
 		[Fact]
 		public void DeleteRemovesTheSelectedFilesOfEitherPane()
 		{
-			string one = Folder("one"), two = Folder("two");
-			File.WriteAllText(Path.Combine(one, "a.jpg"), "a");
-			File.WriteAllText(Path.Combine(one, "b.jpg"), "b");
-			File.WriteAllText(Path.Combine(two, "c.jpg"), "c");
-			MainForm f = Start();
-			Open(Pane(f, 1), one);
-			Open(Pane(f, 2), two);
+			string one, two;
+			MainForm f = TwoPanes(out one, out two);
 			Select(Pane(f, 1), "a.jpg");
 			Click(f, "DeleteLeftButtonClick");
 			Select(Pane(f, 2), "c.jpg");
