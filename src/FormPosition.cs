@@ -171,7 +171,8 @@ namespace SolreVex
 					row5["Value"]=c.Text;
 					this.ds.Tables[0].Rows.Add(row5);
 			}
-			if (c.Controls!=null)
+			// an up-down's unnamed parts share one row name and Mono does not lay them out again
+			if (c.Controls!=null && !(c is UpDownBase))
 			{
 				foreach (Control sc in c.Controls)
 				{

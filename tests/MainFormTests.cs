@@ -297,6 +297,8 @@ namespace SolreVex.Tests
 			Assert.Equal(123, again.Left);
 			Assert.Equal(width, again.Width);
 			Assert.Equal(321, ((Form) Get(again, "renameDlg")).Top);
+			Control[] parts = ((Control) Get(Get(again, "renameDlg"), "numericUpDown1")).Controls.Cast<Control>().ToArray();
+			Assert.True(parts.Single(p => !(p is TextBox)).Width < parts.Single(p => p is TextBox).Width);
 		}
 
 		[Fact]
