@@ -113,6 +113,7 @@ namespace SolreVex
 			/// </summary>
 			SolidBrush sb = new SolidBrush(centerColor);
 			g.FillRectangle(sb, colorRect);
+			sb.Dispose();
 
 			/// <summary>
 			/// Draw Outline
@@ -144,6 +145,7 @@ namespace SolreVex
 			/// <summary>
 			/// Left grey line
 			/// </summary>
+			p.Dispose();
 			p = new System.Drawing.Pen(SystemColors.ControlDark);
 			p1 = new Point(clientRect.Width - 12, 4);
 			p2 = new Point(clientRect.Width - 12, clientRect.Height - 5);
@@ -152,10 +154,12 @@ namespace SolreVex
 			/// <summary>
 			/// Right white line
 			/// </summary>
+			p.Dispose();
 			p = new System.Drawing.Pen(SystemColors.ControlLightLight);
 			p1 = new Point(clientRect.Width - 11, 4);
 			p2 = new Point(clientRect.Width - 11, clientRect.Height - 5);
 			g.DrawLine(p, p1, p2);
+			p.Dispose();
 		}
 
 #endregion

@@ -138,6 +138,7 @@ namespace SolreVex
 			nameClass.Owner = this;
 			nameClass.StartPosition = FormStartPosition.CenterScreen;
 			nameClass.ShowDialog();
+			nameClass.Dispose();
 		}
 
 		/// <summary>
@@ -157,6 +158,7 @@ namespace SolreVex
 				nameClass.Owner = this;
 				nameClass.StartPosition = FormStartPosition.CenterScreen;
 				nameClass.ShowDialog();
+				nameClass.Dispose();
 			}
 		}
 

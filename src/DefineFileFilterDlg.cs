@@ -76,8 +76,8 @@ namespace SolreVex
 			// against entries loaded from the options.
 			if (aux != "")
 			{
-				// Only the available list is checked, so an extension already in the selected list
-				// can still be added here as well.
+				// Both lists are checked, so an extension is never in both.
+				if (selectFilterListBox.Items.Contains(aux)) add = false;
 				for(int i = 0; i < allFilterListBox.Items.Count; i++)
 				{
 					String item = this.allFilterListBox.GetItemText(this.allFilterListBox.Items[i]);

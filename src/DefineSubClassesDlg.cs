@@ -166,6 +166,7 @@ namespace SolreVex
 				nameClass.Owner = this;
 				nameClass.StartPosition = FormStartPosition.CenterScreen;
 				nameClass.ShowDialog();
+				nameClass.Dispose();
 			}
 			else
 			{
@@ -191,6 +192,7 @@ namespace SolreVex
 				nameClass.Owner = this;
 				nameClass.StartPosition = FormStartPosition.CenterScreen;
 				nameClass.ShowDialog();
+				nameClass.Dispose();
 			}
 
 		}
@@ -386,6 +388,7 @@ namespace SolreVex
 						}
 					}	
 					VelvoTor.ArrayToFile(subClassesFileArray, "subclasses.txt");
+					directoryLabel.Text = folder;
 				}
 			}
 			else

@@ -129,8 +129,8 @@ namespace SolreVex
 				}
 				
 				// Space sets hold, and the show stays on the current picture until Space is
-				// pressed again.
-				while (this.hold == true)
+				// pressed again or a stop key is pressed.
+				while (this.hold == true && this.cancel != true)
 				{
 					Application.DoEvents();
 					Thread.Sleep(100);
@@ -171,7 +171,7 @@ namespace SolreVex
 					Thread.Sleep(100);
 				}
 				
-				while (this.hold == true)
+				while (this.hold == true && this.cancel != true)
 				{
 					Application.DoEvents();
 					Thread.Sleep(100);
@@ -266,10 +266,14 @@ namespace SolreVex
 		{
 			try
 			{
-				Stream stream = File.OpenRead(fileName);
+				// The file is read and closed at once; the picture keeps the stream of its bytes,
+				// which GDI+ may read again while it is shown.
+				Stream stream = new MemoryStream(File.ReadAllBytes(fileName));
+				Bitmap previous = bitmap;
 				bitmap = (Bitmap) new Bitmap(stream);
-				stream.Close();
 				this.AdjustImage();
+				// The picture shown before is released once the new one has taken its place.
+				if (previous != null) previous.Dispose();
 			}
 			catch
 			{
@@ -288,9 +292,10 @@ namespace SolreVex
 			width0  = picturePanel.Width;
 			height0 = picturePanel.Height;
 
-			// Landscape pictures fill the panel width and portrait ones fill its height, keeping
-			// the aspect ratio; a 1600x900 picture in an 800-wide panel gets a height of 450.
-			if(bitmap.Width > bitmap.Height)
+			// Pictures wider in aspect than the panel fill its width and the others fill its
+			// height, keeping the aspect ratio; a 1600x900 picture in an 800x600 panel gets a
+			// height of 450, a 1600x1200 one a width of 800.
+			if((double)bitmap.Width/bitmap.Height > (double)width0/height0)
 			{
 				pictureBox.Width  =  width0;
 				pictureBox.Height =  (int)((double)bitmap.Height*width0/bitmap.Width);

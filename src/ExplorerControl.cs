@@ -57,19 +57,20 @@ namespace SolreVex
 		#region variable declarations		
 		// Declare the dll function GetDriveType.
 		// dll functions are always static
+		// The API takes and gives 32-bit values (UINT, DWORD, BOOL), and pointers to them.
 		[DllImport("KERNEL32.DLL")] 
-		public static extern long GetDriveType (string driveLetter);
+		public static extern uint GetDriveType (string driveLetter);
 
 		[DllImport("KERNEL32.DLL")] 
-		public static extern long GetVolumeInformation(
+		public static extern int GetVolumeInformation(
 			string strPathName,
 			StringBuilder strVolumeNameBuffer,
-			long lngVolumeNameSize,
-			long lngVolumeSerialNumber,
-			long lngMaximumComponentLength,
-			long lngFileSystemFlags,
+			uint lngVolumeNameSize,
+			out uint lngVolumeSerialNumber,
+			out uint lngMaximumComponentLength,
+			out uint lngFileSystemFlags,
 			StringBuilder strFileSystemNameBuffer,
-			long lngFileSystemNameSize) ;
+			uint lngFileSystemNameSize) ;
 
 		private Lang.Language lang = new Lang.Language();
 		private ArrayList oldSelAl = new ArrayList();
@@ -114,6 +115,7 @@ namespace SolreVex
 				{
 					components.Dispose();
 				}
+				watcher.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -410,15 +412,15 @@ namespace SolreVex
 
 		public int getDriveType(string drive)
 		{
-			if ((GetDriveType(drive) & 5) == 5) 
+			if (GetDriveType(drive) == 5) 
 				return 5; //CD-ROM
-			if ((GetDriveType(drive) & 3) == 3) 
+			if (GetDriveType(drive) == 3) 
 				return 3; //HDD
-			if ((GetDriveType(drive) & 2) == 2) 
+			if (GetDriveType(drive) == 2) 
 				return 2; // Floppy
-			if ((GetDriveType(drive) & 4) == 4) 
+			if (GetDriveType(drive) == 4) 
 				return 4; // Remote
-			if ((GetDriveType(drive) & 6) == 6) 
+			if (GetDriveType(drive) == 6) 
 				return 6; // RAMDisk
 			return 0;
 		}
@@ -427,19 +429,19 @@ namespace SolreVex
 		{
 			// initialise holder variables
 			StringBuilder strVolumeNameBuffer = new StringBuilder(256);
-			long lngVolumeSerialNumber = 0;
-			long lngMaximumComponentLength = 0;
+			uint lngVolumeSerialNumber = 0;
+			uint lngMaximumComponentLength = 0;
 			StringBuilder strFileSystemNameBuffer = new StringBuilder(256);
-			long lngFileSystemFlags = 0;
+			uint lngFileSystemFlags = 0;
 			long lngRetVal = 0;
 
 			// get API results
 			lngRetVal = GetVolumeInformation(drive,
 				strVolumeNameBuffer,
 				256,
-				lngVolumeSerialNumber,
-				lngMaximumComponentLength,
-				lngFileSystemFlags,
+				out lngVolumeSerialNumber,
+				out lngMaximumComponentLength,
+				out lngFileSystemFlags,
 				strFileSystemNameBuffer,
 				256);
 

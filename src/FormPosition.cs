@@ -198,6 +198,8 @@ namespace SolreVex
 			{
 				String[] names=name.Split(".".ToCharArray(),2);
 				Control c2=this.FindControl(c,names[0]);
+				// A row whose container no longer exists is skipped.
+				if (c2==null) return null;
 				return this.FindControl(c2,names[1]);
 			}
 			else

@@ -53,6 +53,7 @@ namespace SolreVex
 				// not exist.
 				File.Delete(saveName);
 				myThumbnail.Save(Path.GetFullPath(saveName),format);
+				myThumbnail.Dispose();
 			}
 					
 		}

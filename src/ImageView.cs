@@ -170,8 +170,6 @@ namespace SolreVex
 
 		internal void ShowImage(string title, string fileName)
 		{
-			saveFileName = fileName;
-		
 			try
 			{
 				string extension;
@@ -181,23 +179,28 @@ namespace SolreVex
 				int pPoint = fileName.LastIndexOf(".") + 1;
 				extension = ((pPoint > 0) && (pPoint < fileName.Length)) ? fileName.Substring(pPoint) : "";
 
+				Bitmap previous = bitmap;
                 // Icon files go through Icon so that an icon image can be turned into a bitmap.
                 if (extension.ToLower().Equals("ico"))
 				{
 					Icon icon = new Icon(fileName);
 					bitmap = icon.ToBitmap();
+					icon.Dispose();
 				}
 				else
 				{
-					// The previous bitmap is released only on this path.
-					if (bitmap != null) ((Image)bitmap).Dispose();
-					Stream myStream = File.OpenRead(fileName);
-					// The view works on its own 32-bit copy of the picture.
-					Bitmap loaded = new Bitmap(myStream);
-					bitmap = new Bitmap(loaded);
-					loaded.Dispose();
-					myStream.Close();
+					using (Stream myStream = File.OpenRead(fileName))
+					{
+						// The view works on its own 32-bit copy of the picture.
+						Bitmap loaded = new Bitmap(myStream);
+						bitmap = new Bitmap(loaded);
+						loaded.Dispose();
+					}
 				}
+				// The previous bitmap is released, and Save takes the new name, only once the new
+				// picture has loaded.
+				if (previous != null) ((Image)previous).Dispose();
+				saveFileName = fileName;
 
 				// Any failure to open or decode the file is swallowed, and the previous bitmap
 				// stays on screen.
@@ -225,7 +228,7 @@ namespace SolreVex
 			// Width-to-height ratios decide which side limits the fit.
 			pctPanel = (float)picturePanel.Width / picturePanel.Height;
 			pctImage = (float)pictureBox.Image.Width / pictureBox.Image.Height;
-			if (Width >= pictureBox.Image.Width && picturePanel.Height >= pictureBox.Image.Height)
+			if (picturePanel.Width >= pictureBox.Image.Width && picturePanel.Height >= pictureBox.Image.Height)
 			{
 				pictureBox.Width = pictureBox.Image.Width;
 				pictureBox.Height = pictureBox.Image.Height;
@@ -500,8 +503,11 @@ namespace SolreVex
 					shift.Y = (iBmp.Height - ICON_H) / 2;
 					if (shift.Y < 0) shift.Y = 0;
 				}
-				// The crop copy replaces the scaled bitmap, and only that copy is disposed below.
+				// The crop copy replaces the scaled bitmap, which is disposed here; the copy is
+				// disposed below.
+				Bitmap scaled = iBmp;
 				iBmp = iBmp.Clone(shift, iBmp.PixelFormat);
+				scaled.Dispose();
 			}
 			// The icon is built from a GDI handle taken from the bitmap before the bitmap is
 			// disposed.
@@ -566,24 +572,30 @@ namespace SolreVex
 			stopWatchDirHandler();//stop all
 
 			string saveExtension = VelvoTor.GetFileExtension(saveFileName).ToLower();
-			// An extension not listed here writes nothing, but watching is still restarted.
-			switch (saveExtension)
+			// An extension not listed here writes nothing, and a failed write throws, but
+			// watching is still restarted.
+			try
 			{
-				case "mnewbmp": bitmap.Save(renamedFileName, ImageFormat.MemoryBmp); break;
-				case "bmp": bitmap.Save(renamedFileName, ImageFormat.Bmp); break;
-				case "emf": bitmap.Save(renamedFileName, ImageFormat.Emf); break;
-				case "jpg":
-				case "jpeg": bitmap.Save(renamedFileName, ImageFormat.Jpeg); break;
-				case "ico": bitmap.Save(renamedFileName, ImageFormat.Icon); break;
-				case "png": bitmap.Save(renamedFileName, ImageFormat.Png); break;
-				case "tif":
-				case "tiff": bitmap.Save(renamedFileName, ImageFormat.Tiff); break;
-				case "wmf": bitmap.Save(renamedFileName, ImageFormat.Wmf); break;
-				case "exif": bitmap.Save(renamedFileName, ImageFormat.Exif); break;
-				case "gif": bitmap.Save(renamedFileName, ImageFormat.Gif); break;
+				switch (saveExtension)
+				{
+					case "mnewbmp": bitmap.Save(renamedFileName, ImageFormat.MemoryBmp); break;
+					case "bmp": bitmap.Save(renamedFileName, ImageFormat.Bmp); break;
+					case "emf": bitmap.Save(renamedFileName, ImageFormat.Emf); break;
+					case "jpg":
+					case "jpeg": bitmap.Save(renamedFileName, ImageFormat.Jpeg); break;
+					case "ico": bitmap.Save(renamedFileName, ImageFormat.Icon); break;
+					case "png": bitmap.Save(renamedFileName, ImageFormat.Png); break;
+					case "tif":
+					case "tiff": bitmap.Save(renamedFileName, ImageFormat.Tiff); break;
+					case "wmf": bitmap.Save(renamedFileName, ImageFormat.Wmf); break;
+					case "exif": bitmap.Save(renamedFileName, ImageFormat.Exif); break;
+					case "gif": bitmap.Save(renamedFileName, ImageFormat.Gif); break;
+				}
 			}
-
-			startWatchDirHandler();
+			finally
+			{
+				startWatchDirHandler();
+			}
 		}
 
 		/// <summary>
@@ -617,6 +629,7 @@ namespace SolreVex
 				ShowImage(saveFileName, saveFileName);
 			}
 
+			rotateCheckDlg.Dispose();
 			startWatchDirHandler();
 		}
 
@@ -651,24 +664,30 @@ namespace SolreVex
 			// FilterIndex is one-based, while the format table is zero-based.
 			ImageType fileType = ImageType.SetImageType(sfd.FilterIndex - 1);
 
-			// Icons are written through the dialog's stream as a 96x96 icon. The result also
-			// becomes this window's icon.
-			if (fileType.format == ImageFormat.Icon)
+			try
 			{
-				Icon = BitmapToIcon(bitmap, aspect);
-				Stream output = sfd.OpenFile();
-				Icon.Save(output);
-				output.Close();
+				// Icons are written through the dialog's stream as a 96x96 icon. The result also
+				// becomes this window's icon.
+				if (fileType.format == ImageFormat.Icon)
+				{
+					Icon = BitmapToIcon(bitmap, aspect);
+					Stream output = sfd.OpenFile();
+					Icon.Save(output);
+					output.Close();
+				}
+				else
+				{
+					pictureBox.Image.RotateFlip(RotateFlipType.RotateNoneFlipX);
+					pictureBox.Image.RotateFlip(RotateFlipType.RotateNoneFlipX);
+					// Other formats are saved straight to the chosen path, using the format of the
+					// chosen filter rather than the typed extension.
+					bitmap.Save(fileName, fileType.format);
+				}
 			}
-			else
+			finally
 			{
-				pictureBox.Image.RotateFlip(RotateFlipType.RotateNoneFlipX);
-				pictureBox.Image.RotateFlip(RotateFlipType.RotateNoneFlipX);
-				// Other formats are saved straight to the chosen path, using the format of the
-				// chosen filter rather than the typed extension.
-				bitmap.Save(fileName, fileType.format);
+				startWatchDirHandler();	//set watch mode on, also when the save fails
 			}
-			startWatchDirHandler();	//set watch mode on
 		}
 
 		/// <summary>

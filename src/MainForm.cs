@@ -1250,13 +1250,13 @@ namespace SolreVex
 				{
 					try
 					{
-						// These relative names are resolved against the current working directory.
+						// The files go to the program folder, where the class window reads them.
 						// The old files are deleted first because File.Copy does not overwrite an
 						// existing file.
-						File.Delete("classes.txt");
-						File.Delete("subclasses.txt");
-						File.Copy(regPath + "\\classes.txt", "classes.txt");
-						File.Copy(regPath + "\\subclasses.txt", "subclasses.txt");
+						File.Delete(Application.StartupPath + "\\classes.txt");
+						File.Delete(Application.StartupPath + "\\subclasses.txt");
+						File.Copy(regPath + "\\classes.txt", Application.StartupPath + "\\classes.txt");
+						File.Copy(regPath + "\\subclasses.txt", Application.StartupPath + "\\subclasses.txt");
 						// The class window reads the files again so the imported classes show up
 						// at once.
 						this.classesDlg.ReadNew();
@@ -1480,9 +1480,9 @@ namespace SolreVex
 					if(renameObj.insertBool)
 					{
 						// insertPosition counts from 1, so position 1 inserts in front of the
-						// name. A position of 0, or one greater than the base name length plus
-						// one, makes Insert throw.
-						tempFileText = tempFileText.Insert(renameObj.insertPosition - 1, renameObj.insertString); 
+						// name. A position of 0 also inserts in front, and any position past the
+						// end of the base name appends.
+						tempFileText = tempFileText.Insert(Math.Min(Math.Max(renameObj.insertPosition - 1, 0), tempFileText.Length), renameObj.insertString); 
 					}
 					//Add file ending again
 					tempFileText = tempFileText + extension;
@@ -1585,7 +1585,8 @@ namespace SolreVex
 		{
 			int count = 0;
 			string retString = "";
-			int num=text.IndexOf(oldString);
+			// An empty search text occurs nowhere.
+			int num=oldString.Length > 0 ? text.IndexOf(oldString) : -1;
 			while(num!=-1)
 			{
 				// The text before the match plus the replacement is moved into the result, and the

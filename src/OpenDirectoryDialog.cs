@@ -20,7 +20,8 @@ namespace SolreVex
         
 		public string GetFolder()
 		{
-			folderDialog.ShowDialog();
+			// A cancelled dialog gives an empty path, not the folder chosen on an earlier call.
+			if (folderDialog.ShowDialog() != DialogResult.OK) return "";
 			return folderDialog.DirectoryPath;
 		}
         

@@ -64,9 +64,7 @@ namespace SolreVex
             // Runs after InitializeComponent so the language texts replace the designer captions.
             UpdateUI();
             this.savePraefixBox.Text = GlobalOptions.SAVEPRAEFIX;
-            // The spin boxes keep the default NumericUpDown range of 0 to 100, so any stored
-            // option outside that range makes these Value assignments throw here, before the
-            // dialog is shown.
+            // The spin boxes run from 0 to 32767, the range of the stored options (Int16).
             this.otherHeight.Value = GlobalOptions.CORRECTHEIGHT;
             // Both buttons are set explicitly so exactly one is checked whatever the designer
             // default.
@@ -179,6 +177,7 @@ namespace SolreVex
             // thumbHeight
             //
             this.thumbHeight.Location = new System.Drawing.Point(184, 72);
+            this.thumbHeight.Maximum = new decimal(new int[] {32767, 0, 0, 0});
             this.thumbHeight.Name = "thumbHeight";
             this.thumbHeight.Size = new System.Drawing.Size(48, 20);
             this.thumbHeight.TabIndex = 9;
@@ -230,6 +229,7 @@ namespace SolreVex
             // shuffleCounter
             //
             this.shuffleCounter.Location = new System.Drawing.Point(88, 64);
+            this.shuffleCounter.Maximum = new decimal(new int[] {32767, 0, 0, 0});
             this.shuffleCounter.Name = "shuffleCounter";
             this.shuffleCounter.Size = new System.Drawing.Size(48, 20);
             this.shuffleCounter.TabIndex = 4;
@@ -294,6 +294,7 @@ namespace SolreVex
             // thumbWidth
             //
             this.thumbWidth.Location = new System.Drawing.Point(72, 72);
+            this.thumbWidth.Maximum = new decimal(new int[] {32767, 0, 0, 0});
             this.thumbWidth.Name = "thumbWidth";
             this.thumbWidth.Size = new System.Drawing.Size(48, 20);
             this.thumbWidth.TabIndex = 8;
@@ -312,6 +313,7 @@ namespace SolreVex
             // otherHeight
             //
             this.otherHeight.Location = new System.Drawing.Point(144, 24);
+            this.otherHeight.Maximum = new decimal(new int[] {32767, 0, 0, 0});
             this.otherHeight.Name = "otherHeight";
             this.otherHeight.Size = new System.Drawing.Size(48, 20);
             this.otherHeight.TabIndex = 4;

@@ -414,7 +414,8 @@ namespace SolreVex
 			
 			str = fileName.Split(".".ToCharArray());
 			int i = str.Length;
-			return str[i-1];
+			// A name without a dot has no extension.
+			return i > 1 ? str[i-1] : "";
 		}
 	}
 }

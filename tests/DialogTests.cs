@@ -167,16 +167,16 @@ namespace SolreVex.Tests
 			((RadioButton) Get(dlg, "shuffleYesRadioButton")).Checked = true;
 			((NumericUpDown) Get(dlg, "shuffleCounter")).Value = 3;
 			((TextBox) Get(dlg, "thumbPraefixBox")).Text = "small_";
-			((NumericUpDown) Get(dlg, "thumbWidth")).Value = 50;
-			((NumericUpDown) Get(dlg, "thumbHeight")).Value = 40;
+			((NumericUpDown) Get(dlg, "thumbWidth")).Value = 150;
+			((NumericUpDown) Get(dlg, "thumbHeight")).Value = 140;
 			Click(dlg, "OkButtonClick");
 			Assert.Equal("copy_", GlobalOptions.SAVEPRAEFIX);
 			Assert.Equal(7, GlobalOptions.CORRECTHEIGHT);
 			Assert.True(GlobalOptions.SHUFFLE);
 			Assert.Equal(3, GlobalOptions.SHUFFLECOUNTER);
 			Assert.Equal("small_", GlobalOptions.THUMBPRAEFIX);
-			Assert.Equal(50, GlobalOptions.THUMBWIDTH);
-			Assert.Equal(40, GlobalOptions.THUMBHEIGHT);
+			Assert.Equal(150, GlobalOptions.THUMBWIDTH);
+			Assert.Equal(140, GlobalOptions.THUMBHEIGHT);
 
 			OptionsDlg cancelled = new OptionsDlg();
 			((TextBox) Get(cancelled, "savePraefixBox")).Text = "other_";
@@ -194,6 +194,7 @@ namespace SolreVex.Tests
 			((RadioButton) Get(dlg, order)).Checked = true;
 			((RadioButton) Get(dlg, sizeable ? "windowRadioButton2" : "windowRadioButton1")).Checked = true;
 			var seen = new System.Collections.Generic.List<string>();
+			var shown = new System.Collections.Generic.List<Image>();
 			var timer = new Timer { Interval = 300 };
 			int pressed = 0;
 			timer.Tick += (s, e) =>
@@ -201,12 +202,16 @@ namespace SolreVex.Tests
 				DiaShow show = Application.OpenForms.OfType<DiaShow>().FirstOrDefault();
 				if (show == null) return;
 				Label name = (Label) Get(show, "nameLabel");
-				seen.Add(name.Text + (name.Visible ? "" : " (hidden)") + (show.FormBorderStyle == FormBorderStyle.None ? "" : " (sizeable)"));
+				PictureBox box = (PictureBox) Get(show, "pictureBox");
+				seen.Add(name.Text + (name.Visible ? "" : " (hidden)") + (show.FormBorderStyle == FormBorderStyle.None ? "" : " (sizeable)") + (box.Top < 0 ? " (cropped)" : ""));
+				if (!shown.Contains(box.Image)) shown.Add(box.Image);
 				if (pressed < keys.Length) show.OnKeyPress(show, new KeyEventArgs(keys[pressed++]));
 			};
 			timer.Start();
 			Click(dlg, "startButton_Click");
 			timer.Dispose();
+			// each picture is released once the next one is shown
+			Assert.All(shown.Take(shown.Count - 1), i => Assert.Throws<ArgumentException>(() => i.Width));
 			return seen.ToArray();
 		}
 
@@ -215,9 +220,10 @@ namespace SolreVex.Tests
 		{
 			Folder("sub");
 			Picture("c.png", 20, 10, ImageFormat.Png);
-			Picture("b.png", 20, 10, ImageFormat.Png);
+			Picture("b.png", 21, 20, ImageFormat.Png);
 			Picture("sub/a.png", 20, 10, ImageFormat.Png);
 			string[] seen = Show("orderRadioButton2", false, true);
+			Assert.DoesNotContain(seen, s => s.EndsWith("(cropped)"));
 			Assert.True(Array.FindIndex(seen, s => s.EndsWith("b.png")) < Array.FindIndex(seen, s => s.EndsWith("c.png")));
 			Assert.Contains(seen, s => s.EndsWith("a.png"));
 			Assert.All(Show("orderRadioButton1", false, false), s => Assert.Matches("[bc]\\.png$", s));

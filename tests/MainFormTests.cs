@@ -77,6 +77,7 @@ namespace SolreVex.Tests
 		public void ClickOnAPictureShowsItInThePanesViewer()
 		{
 			Picture("wide.png", 40, 20, ImageFormat.Png);
+			File.WriteAllText(Path.Combine(Dir, "broken.png"), "x");
 			MainForm f = Start();
 			for (int n = 1; n <= 2; n++)
 			{
@@ -85,6 +86,10 @@ namespace SolreVex.Tests
 				Pane(f, n).lvFiles_SelectedIndexChanged(null, EventArgs.Empty);
 				Assert.Equal(40, Shown(View(f, n)).Width);
 			}
+			// a picture that fails to load leaves the one before on show
+			Select(Pane(f, 1), "broken.png");
+			Pane(f, 1).lvFiles_SelectedIndexChanged(null, EventArgs.Empty);
+			Assert.Equal(40, Shown(View(f, 1)).Width);
 		}
 
 		/// <summary>The main window with folder one (a.jpg, b.jpg) in pane 1 and folder two (c.jpg) in pane 2.</summary>

@@ -19,6 +19,9 @@ namespace SolreVex.Tests
 			Assert.Equal("a-b_c", Call(typeof(MainForm), "Replace", "a_b_c", "_", "-", 1));
 			Assert.Equal("a-b-c", Call(typeof(MainForm), "Replace", "a_b_c", "_", "-", 0));
 			Assert.Equal("abc", Call(typeof(MainForm), "Replace", "abc", "_", "-", 0));
+			var emptySearch = System.Threading.Tasks.Task.Run(() => Call(typeof(MainForm), "Replace", "abc", "", "-", 0));
+			Assert.True(emptySearch.Wait(5000));
+			Assert.Equal("abc", emptySearch.Result);
 		}
 
 		/// <summary>Renames one file of folder 1 with the given settings and gives the new name.</summary>
@@ -42,6 +45,7 @@ namespace SolreVex.Tests
 			MainForm f = Start();
 			Assert.Equal("aXYbc.jpg", Renamed(f, "abc.jpg", r => { r.insertBool = true; r.insertString = "XY"; r.insertPosition = 2; }));
 			Assert.Equal("XYabc.jpg", Renamed(f, "abc.jpg", r => { r.insertBool = true; r.insertString = "XY"; r.insertPosition = 1; }));
+			Assert.Equal("abcXY.jpg", Renamed(f, "abc.jpg", r => { r.insertBool = true; r.insertString = "XY"; r.insertPosition = 9; }));
 			Assert.Equal("mixed.jpg", Renamed(f, "MiXed.JPG", r => { r.upperlowerBool = true; r.upperlower = "lowercase"; }));
 			Assert.Equal("MIXED.JPG", Renamed(f, "MiXed.jpg", r => { r.upperlowerBool = true; r.upperlower = "UPPERCASE"; }));
 			Assert.Equal("Hello World.Jpg", Renamed(f, "hello world.jpg", r => { r.upperlowerBool = true; r.upperlower = "Title Case"; }));
@@ -60,7 +64,10 @@ namespace SolreVex.Tests
 			ArrayList jpg = new ArrayList { ".jpg" };
 			Func<FileExplorer, string[]> names = fe => fe.FileList.Cast<FileData>().Select(d => d.Name).OrderBy(n => n).ToArray();
 			Assert.Equal(new[] { "a.jpg" }, names(new FileExplorer(Dir, jpg, false)));
-			Assert.Equal(new[] { "a.jpg", "d.jpg" }, names(new FileExplorer(Dir, jpg, true)));
+			FileExplorer recursive = new FileExplorer(Dir, jpg, true);
+			Assert.Equal(new[] { "a.jpg", "d.jpg" }, names(recursive));
+			recursive.FileList = recursive.getFiles();
+			Assert.Equal(new[] { "a.jpg", "d.jpg" }, names(recursive));
 			Assert.Equal(new[] { "a.jpg", "b.JPG", "c.png", "d.jpg" }, names(new FileExplorer(Dir, new ArrayList(), true)));
 			Assert.Equal(sub, new FileExplorer(sub, jpg).FileList.Cast<FileData>().Single().Path);
 			Assert.Throws<Exception>(() => new FileExplorer(Path.Combine(Dir, "missing")));

@@ -129,6 +129,8 @@ namespace RecursiveFileExplorer
 
 			if(Recursive)
 			{
+				// The folder of this call, which Path names again once its subfolders are listed.
+				string path = Path;
 				dirs = dirInfo.GetDirectories();
 			
 				foreach (DirectoryInfo di in dirs) 
@@ -149,6 +151,7 @@ namespace RecursiveFileExplorer
 						alRetval.Add(new FileData(fd.Path,fd.Name,fd.Extension));
 					}
 				}
+				Path = path;
 				dirs = null;
 			}
 

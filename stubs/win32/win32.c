@@ -15,7 +15,7 @@ extern int GdipCreateBitmapFromScan0(int width, int height, int stride, int form
 /* Only the first field of SHFILEINFO is filled. */
 typedef struct { void *hIcon; } SHFILEINFO_HEAD;
 
-long GetDriveType(const char *root)
+unsigned int GetDriveType(const char *root)
 {
     struct stat st;
     if (root != NULL && stat(root, &st) == 0 && S_ISDIR(st.st_mode))
@@ -24,10 +24,11 @@ long GetDriveType(const char *root)
 }
 
 /* No volume has a label here: an empty name and success. */
-long GetVolumeInformation(const char *root, char *volumeName, long volumeNameSize,
-                          long serial, long maxComponent, long flags,
-                          char *fileSystemName, long fileSystemNameSize)
+int GetVolumeInformation(const char *root, char *volumeName, unsigned int volumeNameSize,
+                         unsigned int *serial, unsigned int *maxComponent, unsigned int *flags,
+                         char *fileSystemName, unsigned int fileSystemNameSize)
 {
+    *serial = *maxComponent = *flags = 0;
     if (volumeName != NULL && volumeNameSize > 0)
         volumeName[0] = '\0';
     if (fileSystemName != NULL && fileSystemNameSize > 0)
