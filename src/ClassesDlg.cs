@@ -455,9 +455,9 @@ namespace SolreVex
 		/// </summary>
 		private void DefineSubClassesClick(object sender, System.EventArgs e)
 		{
-			DefineSubClassesDlg defineClassesDlg = new DefineSubClassesDlg();
-			defineClassesDlg.StartPosition = FormStartPosition.CenterScreen;
-			defineClassesDlg.ShowDialog(this);
+			DefineSubClassesDlg defineSubClassesDlg = new DefineSubClassesDlg();
+			defineSubClassesDlg.StartPosition = FormStartPosition.CenterScreen;
+			defineSubClassesDlg.ShowDialog(this);
 		}
 
 		/// <summary>

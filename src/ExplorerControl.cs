@@ -276,7 +276,7 @@ namespace SolreVex
 		/// <summary>
 		/// Keeps the columns and removes only the items.
 		/// </summary>
-		protected void InitListView2()
+		protected void ClearListViewItems()
 		{
 			this.lvFiles.Items.Clear();
 		}
@@ -595,7 +595,7 @@ namespace SolreVex
 			
 			// The list is emptied first, so it stays empty when the folder is missing or reading
 			// fails.
-			this.InitListView2();			
+			this.ClearListViewItems();			
 
 			if (!Directory.Exists(directory))
 			{

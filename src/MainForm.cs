@@ -1386,8 +1386,8 @@ namespace SolreVex
 		/// Rename building block
 		/// </summary>
 		/// <param name="renameObj">parameter object</param>
-		/// <param name="FileExplorer">Targetlist with files to be renamed</param>
-		private void RenameList(RenameObject renameObj, RecursiveFileExplorer.FileExplorer FileExplorer)
+		/// <param name="fileExplorer">Targetlist with files to be renamed</param>
+		private void RenameList(RenameObject renameObj, RecursiveFileExplorer.FileExplorer fileExplorer)
 		{
 			//Build filelist of selected files
 			RecursiveFileExplorer.FileData tempFileData;
@@ -1423,7 +1423,7 @@ namespace SolreVex
 			}
 			// The list comes from the explorer passed in. RenameSelected fills that same list
 			// before calling this method.
-			FilesToBeRenamed = FileExplorer.FileList;
+			FilesToBeRenamed = fileExplorer.FileList;
 			renameCheckDlg = new RenameCheckDlg();
 			renameCheckDlg.StartPosition = FormStartPosition.CenterScreen;
 			// With an empty list nothing is renamed and only a message is shown, but watching is
@@ -1433,7 +1433,7 @@ namespace SolreVex
 				//Action executor
 				for(int i=0; i < FilesToBeRenamed.Count; i++)
 				{
-					tempFileData = (RecursiveFileExplorer.FileData) FileExplorer.FileList[i];
+					tempFileData = (RecursiveFileExplorer.FileData) fileExplorer.FileList[i];
 					//Always start with the filename alone
 					targetFile = tempFileData.Name;
 					tempFileText = tempFileData.Name;

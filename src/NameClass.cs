@@ -29,13 +29,13 @@ namespace SolreVex
 		/// <summary>
 		/// The dialog hands the entered name back through the delegate instead of a return value.
 		/// </summary>
-		internal NameClass(NCDelegate sender)
+		internal NameClass(NCDelegate returnMethod)
 		{
 			InitializeComponent();
 			// Must run after InitializeComponent, because it overwrites the English designer texts
 			// set there.
 			this.UpdateUI();
-			this.ncDelegate = sender;
+			this.ncDelegate = returnMethod;
 		}
 		#endregion
 

@@ -165,17 +165,17 @@ namespace RecursiveFileExplorer
 		/// </summary>
 		private bool checkFile(string strExtension)
 		{
-			bool ok = true;
+			bool missing = true;
 			for(int i=0;i<Extensions.Count;i++)
 			{
 				// The comparison is exact and case-sensitive against FileInfo.Extension, which
 				// includes the dot, for example ".jpg".
 				if (Extensions[i].ToString() == strExtension)
 				{
-					ok = false;
+					missing = false;
 				}
 			}
-			if (ok)
+			if (missing)
 			{
 				return false;
 			}
