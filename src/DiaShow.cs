@@ -150,7 +150,6 @@ namespace SolreVex
 			int i;
 			System.Random rand;
 
-			currentTime = new DateTime();
 			currentTime = DateTime.Now;
 			// The seed is the current millisecond, so it is always between 0 and 999.
 			rand = new Random(currentTime.Millisecond);
@@ -270,7 +269,7 @@ namespace SolreVex
 				// which GDI+ may read again while it is shown.
 				Stream stream = new MemoryStream(File.ReadAllBytes(fileName));
 				Bitmap previous = bitmap;
-				bitmap = (Bitmap) new Bitmap(stream);
+				bitmap = new Bitmap(stream);
 				this.AdjustImage();
 				// The picture shown before is released once the new one has taken its place.
 				if (previous != null) previous.Dispose();

@@ -102,7 +102,7 @@ namespace SolreVex
 			// UpdateUI expect view to be set.
 			this.view = new ImageView(viewNumber);
 			this.view.PositionImage(x,y);       
-			this.view.Show(); ;
+			this.view.Show();
 		}
 		#endregion
 
@@ -365,8 +365,7 @@ namespace SolreVex
 		}
 		protected string getFullPath(string stringPath)
 		{
-			string stringTemp = "";
-			stringTemp = stringPath.Replace("My Computer\\","");			
+			string stringTemp = stringPath.Replace("My Computer\\","");			
 			return stringTemp;
 		}
 		protected ManagementObjectCollection  getDrives()
@@ -379,7 +378,7 @@ namespace SolreVex
 		{
 			string stringTemp = "";
 			// Uses the short date and time patterns of the current culture.
-			stringTemp = dtDate.ToShortDateString().ToString() + " " + dtDate.ToShortTimeString().ToString();
+			stringTemp = dtDate.ToShortDateString() + " " + dtDate.ToShortTimeString();
 			return stringTemp;
 		}
 		protected string formatSize(long lSize)
@@ -400,7 +399,6 @@ namespace SolreVex
 		private System.Drawing.Icon GetIcon(string _file)
 		{
 			SHFILEINFO fileInfo = new SHFILEINFO();
-			fileInfo = new SHFILEINFO();
 			Win32.SHGetFileInfo(
 				_file,
 				0,
@@ -695,7 +693,6 @@ namespace SolreVex
 		{
 			string stringReturn	= "";	
 			ArrayList withItemsAl = new ArrayList();
-			withItemsAl.Clear();
 			for(int i = 0; i < this.lvFiles.SelectedItems.Count;i++)
 			{
 				withItemsAl.Add(this.lvFiles.SelectedItems[i].Text);

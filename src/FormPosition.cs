@@ -70,7 +70,6 @@ namespace SolreVex
 
 		public void GetDesignFromXML()
 		{
-			Control.ControlCollection cc=workingForm.Controls;
 			// Saved sizes are already scaled to the font, so the form must not scale them again on Load.
 			if (this.ds.Tables.Count > 0 && this.ds.Tables[0].Rows.Count > 0) workingForm.AutoScale = false;
 
@@ -123,7 +122,6 @@ namespace SolreVex
 		/// </summary>
 		public void SaveDesignToXML()
 		{
-			Control.ControlCollection cc=workingForm.Controls;
 			// Records löschen
 			this.ds.Clear();
 			// Controls rekursiv abarbeiten, records schreiben

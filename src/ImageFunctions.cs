@@ -43,10 +43,7 @@ namespace SolreVex
 					
 				System.Drawing.Image myThumbnail = image.GetThumbnailImage(newWidth, newHeight, myCallback, IntPtr.Zero);
 				
-				string root=Path.GetPathRoot(fileName);
-				
 				string file=VelvoTor.GetFileName(fileName);
-				string fullpath=Path.GetFullPath(fileName);
 				string path=Path.GetDirectoryName(fileName);
 				string saveName=path+"\\"+GlobalOptions.THUMBPRAEFIX+file;
 				// An earlier thumbnail is removed first. File.Delete does nothing if the file does

@@ -199,7 +199,7 @@ namespace SolreVex
 				}
 				// The previous bitmap is released, and Save takes the new name, only once the new
 				// picture has loaded.
-				if (previous != null) ((Image)previous).Dispose();
+				if (previous != null) previous.Dispose();
 				saveFileName = fileName;
 
 				// Any failure to open or decode the file is swallowed, and the previous bitmap

@@ -1082,8 +1082,7 @@ namespace SolreVex
 				string sfile;
 				string tfile;
 				int i;
-				DateTime now = new DateTime();
-				now = DateTime.Now;
+				DateTime now = DateTime.Now;
 				// The seed is the millisecond of the current time, so it lies between 0 and 999
 				// and runs started in the same millisecond get the same order.
 				Random rand = new Random(now.Millisecond);
@@ -1312,7 +1311,7 @@ namespace SolreVex
 		private void RenameAll(RenameObject renameObj)
 		{
 			//Inherit folder name
-			string CurrentFolder = "c:/";
+			string CurrentFolder;
 			//Store parameters for building ArrayList in this array 
 			string[] stringArrayEndings;
 			//File patterns to be incorporated in array
@@ -1348,12 +1347,12 @@ namespace SolreVex
 		/// </summary>
 		private void RenameSelected(RenameObject renameObj)
 		{
-			ArrayList FilesToBeRenamed = new ArrayList();
+			ArrayList FilesToBeRenamed;
 			string currentFolder;
 			string targetFileName;
 			int selectedFilesCount;
 			string extension;
-			ArrayList selectedFilesArray = new ArrayList();
+			ArrayList selectedFilesArray;
 			RecursiveFileExplorer.FileExplorer myNew = new RecursiveFileExplorer.FileExplorer();
 			// This takes the explorer's own list, so the files added below go straight into
 			// myNew.FileList, which RenameList reads.
@@ -1391,7 +1390,7 @@ namespace SolreVex
 		{
 			//Build filelist of selected files
 			RecursiveFileExplorer.FileData tempFileData;
-			ArrayList FilesToBeRenamed = new ArrayList();
+			ArrayList FilesToBeRenamed;
 			ArrayList sourceFiles = new ArrayList();
 			ArrayList targetFiles = new ArrayList();
 			string targetFile;

@@ -138,10 +138,9 @@ namespace RecursiveFileExplorer
 					//recursively call function for sub directories
 					Path = di.FullName;
 				
-					ArrayList al = new ArrayList();
 					// This works only because the enumeration of subfolders has already been taken
 					// from dirInfo before Path changes.
-					al = getFiles();
+					ArrayList al = getFiles();
 				
 					for(int j=0;j<al.Count;j++)
 					{
