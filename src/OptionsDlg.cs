@@ -395,7 +395,7 @@ namespace SolreVex
         private void OkButtonClick(object sender, System.EventArgs e)
         {
             GlobalOptions.SAVEPRAEFIX = this.savePraefixBox.Text;
-            // The control range of 0 to 100 fits Int16, and with no decimal places the value
+            // The control range of 0 to 32767 fits Int16, and with no decimal places the value
             // converts unchanged, for example 42 becomes 42.
             GlobalOptions.CORRECTHEIGHT = System.Convert.ToInt16(this.otherHeight.Value);
             if (this.shuffleYesRadioButton.Checked)

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SolreVex.Tests
 {
-	/// <summary>The dialogs' jobs: register, classes, subclasses, filter, colours, options, dia show, help.</summary>
+	/// <summary>The dialogs: register, classes, subclasses, filter, colours, options, dia show, help.</summary>
 	public class DialogTests : UiTest
 	{
 		static string Message(Form box)

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SolreVex.Tests
 {
-	/// <summary>The main window's jobs: start, panes, copy, move, delete, class window, rename, views, languages, exit.</summary>
+	/// <summary>The main window: start, panes, copy, move, delete, class window, rename, views, languages, exit.</summary>
 	public class MainFormTests : UiTest
 	{
 		[Fact]

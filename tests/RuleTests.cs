@@ -10,7 +10,7 @@ using Xunit;
 
 namespace SolreVex.Tests
 {
-	/// <summary>The rules the jobs rest on.</summary>
+	/// <summary>The rules under the windows: replace, insert and case, file lists, options, window positions, save formats, subclass lines, trial check.</summary>
 	public class RuleTests : UiTest
 	{
 		[Fact]

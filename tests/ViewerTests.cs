@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SolreVex.Tests
 {
-	/// <summary>The picture window's jobs, on a picture shown from a pane as the program shows it.</summary>
+	/// <summary>The picture window, on a picture shown from a pane as the program shows it.</summary>
 	public class ViewerTests : UiTest
 	{
 		ImageView Showing(string name, out MainForm f)
