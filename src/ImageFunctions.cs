@@ -61,7 +61,7 @@ namespace SolreVex
 		}		
 
 		/// <summary>
-		/// The picture is re-encoded as JPEG with the Transformation parameter value 13, written to
+		/// The picture is re-encoded as JPEG with the Transformation parameter TransformRotate90, written to
 		/// a ".temp" file, and then moved over the original. The source image is disposed before
 		/// the delete because FromFile keeps the file locked.
 		/// </summary>
@@ -77,7 +77,7 @@ namespace SolreVex
 			{
 				savefilename = VelvoTor.GetFileName(fileName) + ".temp";
 
-				parm = new EncoderParameter(enc,(long) 13);
+				parm = new EncoderParameter(enc,(long) EncoderValue.TransformRotate90);
 				parms.Param[0] = parm;
 				image.Save(savefilename, ImageEncoder, parms);
 			}
