@@ -1336,10 +1336,10 @@ namespace SolreVex
 				CurrentFolder = this.rightExplorerControl.SelectedDirectory();
 			}
 			//Receive files
-			RecursiveFileExplorer.FileExplorer myNew;
-			myNew = new RecursiveFileExplorer.FileExplorer(CurrentFolder, endingList, renameObj.subFolder);
+			RecursiveFileExplorer.FileExplorer fileExplorer;
+			fileExplorer = new RecursiveFileExplorer.FileExplorer(CurrentFolder, endingList, renameObj.subFolder);
 			//action:
-			this.RenameList(renameObj, myNew);
+			this.RenameList(renameObj, fileExplorer);
 		}
 		
 		/// <summary>
@@ -1353,10 +1353,10 @@ namespace SolreVex
 			int selectedFilesCount;
 			string extension;
 			ArrayList selectedFilesArray;
-			RecursiveFileExplorer.FileExplorer myNew = new RecursiveFileExplorer.FileExplorer();
+			RecursiveFileExplorer.FileExplorer fileExplorer = new RecursiveFileExplorer.FileExplorer();
 			// This takes the explorer's own list, so the files added below go straight into
-			// myNew.FileList, which RenameList reads.
-			FilesToBeRenamed = myNew.FileList;
+			// fileExplorer.FileList, which RenameList reads.
+			FilesToBeRenamed = fileExplorer.FileList;
 			//Read target folder
 			if(renameObj.folder == "folder1")
 			{
@@ -1378,7 +1378,7 @@ namespace SolreVex
 				FilesToBeRenamed.Add(new RecursiveFileExplorer.FileData(currentFolder, targetFileName, extension));
 			}
 			//action:
-			this.RenameList(renameObj, myNew);
+			this.RenameList(renameObj, fileExplorer);
 		}
 		
 		/// <summary>
